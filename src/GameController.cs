@@ -35,6 +35,9 @@ public class GameController : MonoBehaviour
         // The player car is the first active child under the object tagged "Vehicals". If none is
         // active, activeVI stays 0 and the first child is used.
         tempHolder = GameObject.FindGameObjectWithTag("Vehicals").transform;
+        // Only the car chosen in the garage, saved as "selectedcar", is left active.
+        for (int i = 0; i < tempHolder.childCount; i++)
+            tempHolder.GetChild(i).gameObject.SetActive(i == PlayerPrefs.GetInt("selectedcar"));
         for (int i = 0; i < tempHolder.childCount; i++)
         {
             if (tempHolder.GetChild(i).gameObject.activeInHierarchy)

@@ -119,7 +119,7 @@ public class UITriger : MonoBehaviour
 			steer.SetActive(true);
 		}
 		else
-			steer.SetActive(true);
+			steer.SetActive(false);
 	}
 
 	public void Replay()

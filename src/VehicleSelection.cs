@@ -127,7 +127,7 @@ public class VehicleSelection : MonoBehaviour {
 		// cars are locked by default.
 		if(PlayerPrefs.GetInt("car"+selectedCar.ToString()) == 1){
 			PlayerPrefs.SetInt("selectedcar",selectedCar);
-			// The same index is written under two keys, both read elsewhere.
+			// The same index is written under two keys; GameController reads "selectedcar".
 			PlayerPrefs.SetInt("Vehicle",selectedCar);
 			loading.gameObject.SetActive(true);
 			StartCoroutine(LoadLevel());
