@@ -119,9 +119,11 @@ namespace UnityEngine {
 		}
 
 		public static T FindObjectOfType<T> () where T : Object {
-			foreach (GameObject o in GameObject.scene)
-				if (o.activeInHierarchy && o.GetComponent<T> () != null)
-					return o.GetComponent<T> ();
+			foreach (GameObject o in GameObject.scene) {
+				T found = o.activeInHierarchy ? o.GetComponent<T> () : null;
+				if (found != null)
+					return found;
+			}
 			return null;
 		}
 	}
@@ -279,7 +281,6 @@ namespace UnityEngine {
 
 	public struct Vector3 {
 		public float x, y, z;
-		public static readonly Vector3 forward = new Vector3 (0, 0, 1);
 
 		public Vector3 (float x, float y, float z) {
 			this.x = x;
