@@ -67,7 +67,10 @@ public static class Program {
 			return false;
 		}
 		foreach (GameObject o in Engine.objects) {
-			foreach (MonoBehaviour script in o.activeInHierarchy ? o.GetComponents<MonoBehaviour> () : new MonoBehaviour[0]) {
+			if (!o.activeInHierarchy) {
+				continue;
+			}
+			foreach (MonoBehaviour script in o.GetComponents<MonoBehaviour> ()) {
 				MethodInfo method = script.GetType ().GetMethod (names[1], BindingFlags.Public | BindingFlags.Instance, Type.EmptyTypes);
 				if (script.GetType ().Name == names[0] && method != null) {
 					Engine.Guard (line, () => method.Invoke (script, null));
