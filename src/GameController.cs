@@ -153,7 +153,7 @@ public class GameController : MonoBehaviour
         if (pos[0] == "Player")
         {
             PlayerPrefs.SetInt("gameEarning", PlayerPrefs.GetInt("gameEarning") + 5000);
-            gameOver.GetChild(2).GetComponent<Text>().text = min.ToString() + ":" + sec.ToString();
+            gameOver.GetChild(2).GetComponent<Text>().text = min.ToString() + ":" + sec.ToString("00");
             gameOver.GetChild(1).GetComponent<Text>().color = new Color32(255, 142, 0, 255);
 
             gameOver.GetChild(5).GetComponent<Text>().text = (min + 1).ToString() + ":25";
@@ -164,7 +164,7 @@ public class GameController : MonoBehaviour
         {
             PlayerPrefs.SetInt("gameEarning", PlayerPrefs.GetInt("gameEarning") + 2500);
             gameOver.GetChild(2).GetComponent<Text>().text = (min - 1).ToString() + ":10";
-            gameOver.GetChild(5).GetComponent<Text>().text = min.ToString() + ":" + sec.ToString();
+            gameOver.GetChild(5).GetComponent<Text>().text = min.ToString() + ":" + sec.ToString("00");
             gameOver.GetChild(4).GetComponent<Text>().color = new Color32(255, 142, 0, 255);
 
             gameOver.GetChild(8).GetComponent<Text>().text = (min + 1).ToString() + ":16";
@@ -175,7 +175,7 @@ public class GameController : MonoBehaviour
             PlayerPrefs.SetInt("gameEarning", PlayerPrefs.GetInt("gameEarning") + 1000);
             gameOver.GetChild(2).GetComponent<Text>().text = (min - 2).ToString() + ":22";
             gameOver.GetChild(5).GetComponent<Text>().text = (min - 1).ToString() + ":36";
-            gameOver.GetChild(8).GetComponent<Text>().text = min.ToString() + ":" + sec.ToString();
+            gameOver.GetChild(8).GetComponent<Text>().text = min.ToString() + ":" + sec.ToString("00");
             gameOver.GetChild(7).GetComponent<Text>().color = new Color32(255, 142, 0, 255);
 
             gameOver.GetChild(11).GetComponent<Text>().text = (min + 1).ToString() + ":27";
@@ -185,7 +185,7 @@ public class GameController : MonoBehaviour
             gameOver.GetChild(2).GetComponent<Text>().text = (min - 2).ToString() + ":41";
             gameOver.GetChild(5).GetComponent<Text>().text = (min - 1).ToString() + ":06";
             gameOver.GetChild(8).GetComponent<Text>().text = (min - 1).ToString() + ":18";
-            gameOver.GetChild(11).GetComponent<Text>().text = min.ToString() + ":" + sec.ToString();
+            gameOver.GetChild(11).GetComponent<Text>().text = min.ToString() + ":" + sec.ToString("00");
             gameOver.GetChild(10).GetComponent<Text>().color = new Color32(255, 142, 0, 255);
         }
         #endregion

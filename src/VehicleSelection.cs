@@ -44,11 +44,11 @@ public class VehicleSelection : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// GetKey fires every frame the key is held, so each held frame starts another LoadMain
+	/// GetKeyDown fires only on the frame the key goes down, so a held key starts one LoadMain
 	/// coroutine.
 	/// </summary>
 	void Update(){
-		if(Input.GetKey(KeyCode.Escape)){
+		if(Input.GetKeyDown(KeyCode.Escape)){
 			loading.gameObject.SetActive(true);
 			StartCoroutine(LoadMain());
 		}

@@ -60,6 +60,7 @@ namespace UnityEngine {
 				if (!r.done && r.frame < frame && Time.time >= r.until)
 					Resume (r);
 			routines.RemoveAll (r => r.done);
+			Input.before = Input.held;
 		}
 
 		static void Call (MonoBehaviour script, string method) {
@@ -398,8 +399,15 @@ namespace UnityEngine {
 		/// <summary>The key the host holds down, if any.</summary>
 		public static KeyCode held;
 
+		/// <summary>The key held on the frame before; the engine sets it at the end of each frame.</summary>
+		internal static KeyCode before;
+
 		public static bool GetKey (KeyCode key) {
 			return key == held;
+		}
+
+		public static bool GetKeyDown (KeyCode key) {
+			return key == held && key != before;
 		}
 	}
 

@@ -64,7 +64,7 @@ public class RaceTests : Play {
 		string time = Text ("Timer");
 		Assert.Equal (new[] { "Player", Controller.pos[1], Controller.pos[2], Controller.pos[3] }, new[] { "1stName", "2ndName", "3rdName", "4thName" }.Select (Text));
 		Assert.Equal (new[] { "Louis", "Hardy", "Jason" }.OrderBy (n => n), Controller.pos.Skip (1).OrderBy (n => n));
-		Assert.Equal ((time.Replace (":0", ":"), "2:25", "2:38", "3:53"), (Text ("1stTime"), Text ("2ndTime"), Text ("3rdTime"), Text ("4thTime")));
+		Assert.Equal ((time, "2:25", "2:38", "3:53"), (Text ("1stTime"), Text ("2ndTime"), Text ("3rdTime"), Text ("4thTime")));
 		Assert.Equal (new Color32 (255, 142, 0, 255), Obj ("1stName").GetComponent<UnityEngine.UI.Text> ().color);
 		Assert.Equal (("$5000", 5000), (Text ("Amount"), PlayerPrefs.GetInt ("TotalEarning")));
 		Assert.True (Shown ("Player"));
@@ -85,9 +85,9 @@ public class RaceTests : Play {
 	public void GameOverPaysAndHighlightsEachOtherPlaceWithMadeUpTimes () {
 		Race ();
 		string[][] places = {
-			new[] { "2500", "2:10", "3:7", "4:16", "5:42" },
-			new[] { "1000", "1:22", "2:36", "3:7", "4:27" },
-			new[] { "0", "1:41", "2:06", "2:18", "3:7" },
+			new[] { "2500", "2:10", "3:07", "4:16", "5:42" },
+			new[] { "1000", "1:22", "2:36", "3:07", "4:27" },
+			new[] { "0", "1:41", "2:06", "2:18", "3:07" },
 		};
 		string[] others = { "Louis", "Hardy", "Jason" };
 		int total = 0;
