@@ -17,8 +17,7 @@ public class Menu : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		GoogleAnalytics.instance.LogScreen ("Main Menu");
-		// -1 equals SleepTimeout.NeverSleep, so the screen stays on while the game is open.
-		Screen.sleepTimeout = -1 ;
+		Screen.sleepTimeout = SleepTimeout.NeverSleep ;
 		// GetInt returns 0 for a missing key, so this block runs only until "one" is saved as 1,
 		// which normally means only on first launch.
 		if (PlayerPrefs.GetInt ("one") == 0) {
